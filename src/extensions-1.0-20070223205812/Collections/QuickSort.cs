@@ -1,0 +1,45 @@
+//프로그램 : 퀵정렬
+//★정말 빠른 정렬알고리즘!! 정말 빨라요^^★
+using System;
+using System.CodeDom.Compiler;
+using System.CodeDom;
+
+namespace Extensions.Collections
+{
+	//정렬처리를 위해, Interface IComparable 을 상속한다.
+	public partial class QuickSort <T> where T: IComparable
+	{
+		private T[] input;
+	
+		public QuickSort(T[] values)
+		{
+			this.input = new T[values.Length];
+			for( int i = 0; i < values.Length; i++ ) this.input[i] = values[i];
+		}
+
+		public T[] Output {
+			get { return this.input; }
+		}
+	
+		//정렬
+		public void Sort()
+		{
+			this.Sorting(0, input.Length-1);
+		}
+
+		//정렬 알고리즘(메소드)
+		public void Sorting(int beg, int end)
+		{
+			if(end == beg)
+				return;
+		
+			//중간값
+			int pivot = this.getPivotPoint(beg, end);
+			if(pivot > beg)
+				this.Sorting(beg, pivot-1);
+		
+			if(pivot < end)
+				this.Sorting(pivot+1, end);
+		}
+	}
+}
