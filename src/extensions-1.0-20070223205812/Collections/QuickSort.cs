@@ -41,5 +41,22 @@ namespace Extensions.Collections
 			if(pivot < end)
 				this.Sorting(pivot+1, end);
 		}
+
+		//input[beg] 을 기준으로 나누고, 기준값의 위치를 돌려준다
+		private int getPivotPoint(int beg, int end)
+		{
+			int pivot = beg;
+			T tmp;
+			for(int i = beg + 1; i <= end; i++)
+			{
+				if(input[i].CompareTo(input[beg]) < 0)
+				{
+					pivot++;
+					tmp = input[pivot]; input[pivot] = input[i]; input[i] = tmp;
+				}
+			}
+			tmp = input[beg]; input[beg] = input[pivot]; input[pivot] = tmp;
+			return pivot;
+		}
 	}
 }
