@@ -86,5 +86,88 @@ namespace Extensions.Tests {
 			Assert.False(provider.PerformClickByKeys(Keys.F6));
 			Assert.Equal(Keys.None, provider.GetShortcutKeys(new Button()));
 		}
+
+		class ListViewExTester : ListViewEx {
+			public void KeyUp(Keys key) {
+				OnKeyUp(new KeyEventArgs(key));
+			}
+			public void Send(int msg) {
+				Message m = Message.Create(Handle, msg, IntPtr.Zero, IntPtr.Zero);
+				WndProc(ref m);
+			}
+		}
+
+		// ListViewEx とボタンを持つフォームを表示する
+		static ListViewExTester ShowListView(Form form, Button other) {
+			ListViewExTester lv = new ListViewExTester();
+			lv.View = View.List;
+			lv.LabelEdit = true;
+			lv.Items.Add("apple");
+			lv.Items.Add("pear");
+			other.Top = 150;
+			form.Controls.Add(lv);
+			form.Controls.Add(other);
+			form.Show();
+			Application.DoEvents();
+			return lv;
+		}
+
+		// ラベルを編集し、フォーカスを移して編集を終える
+		static void EditLabel(Form form, ListViewItem item, string label, Control other) {
+			item.BeginEdit();
+			Application.DoEvents();
+			form.ActiveControl.Text = label;
+			other.Focus();
+			Application.DoEvents();
+		}
+
+		[Fact]
+		public void ListViewExRefusesASameLabelUnlessAllowed() {
+			using (Form form = new Form()) {
+				Button other = new Button();
+				ListViewExTester lv = ShowListView(form, other);
+				EditLabel(form, lv.Items[1], "apple", other);
+				Assert.Equal("pear", lv.Items[1].Text);
+				EditLabel(form, lv.Items[1], "plum", other);
+				Assert.Equal("plum", lv.Items[1].Text);
+				lv.AllowSameLabel = true;
+				EditLabel(form, lv.Items[1], "apple", other);
+				Assert.Equal("apple", lv.Items[1].Text);
+			}
+		}
+
+		[Fact]
+		public void ListViewExGivesAnEmptyLabelItsOldTextBackOnLostFocus() {
+			using (Form form = new Form()) {
+				Button other = new Button();
+				ListViewExTester lv = ShowListView(form, other);
+				lv.Items[0].Selected = true;
+				EditLabel(form, lv.Items[0], "", other);
+				Assert.Equal("", lv.Items[0].Text);
+				other.Focus();
+				Application.DoEvents();
+				Assert.Equal("apple", lv.Items[0].Text);
+			}
+		}
+
+		[Fact]
+		public void ListViewExEditsOnF2AndRaisesScroll() {
+			using (Form form = new Form()) {
+				ListViewExTester lv = ShowListView(form, new Button());
+				int edits = 0;
+				lv.BeforeLabelEdit += delegate { edits++; };
+				lv.FocusedItem = lv.Items[0];
+				lv.KeyUp(Keys.F2);
+				Assert.Equal(1, edits);
+				lv.LabelEdit = false;
+				lv.KeyUp(Keys.F2);
+				Assert.Equal(1, edits);
+
+				ListViewEx.ScrollDirections scrolled = ListViewEx.ScrollDirections.Horizontal;
+				lv.Scroll += delegate(ListViewEx.ScrollDirections d) { scrolled = d; };
+				lv.Send(277);
+				Assert.Equal(ListViewEx.ScrollDirections.Vertical, scrolled);
+			}
+		}
 	}
 }

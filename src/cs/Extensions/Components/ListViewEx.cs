@@ -104,6 +104,25 @@ namespace Extensions.Components
 		}
 
 
+		// 編集前のラベルを覚えておきます
+		protected override void OnBeforeLabelEdit( LabelEditEventArgs e )
+		{
+			editText = this.Items[e.Item].Text;
+			base.OnBeforeLabelEdit( e );
+		}
+
+		// 多重化を許さないときは、他のItemと同じラベルを取り消します
+		protected override void OnAfterLabelEdit( LabelEditEventArgs e )
+		{
+			if( !allowSameLabel && e.Label != null ){
+				foreach( ListViewItem item in this.Items ){
+					if( item.Index != e.Item && item.Text == e.Label )
+						e.CancelEdit = true;
+				}
+			}
+			base.OnAfterLabelEdit( e );
+		}
+
 		protected override void OnLostFocus( EventArgs e )
 		{
 			if( this.SelectedIndices.Count != 0 ){
