@@ -87,6 +87,28 @@ namespace Extensions.Tests {
 			Assert.Equal(Keys.None, provider.GetShortcutKeys(new Button()));
 		}
 
+		[Fact]
+		public void ShapeSetsItsOutline() {
+			Shape shape = new Shape();
+			shape.Size = new Size(200, 100);
+			Assert.Equal(Shape.Shapes.Circle, shape.ShapeType);
+			Assert.True(shape.Region.IsVisible(50, 50));
+			Assert.False(shape.Region.IsVisible(2, 2));
+			Assert.False(shape.Region.IsVisible(150, 50));
+
+			shape.ShapeType = Shape.Shapes.Square;
+			Assert.True(shape.Region.IsVisible(2, 2));
+			Assert.False(shape.Region.IsVisible(150, 50));
+
+			shape.ShapeType = Shape.Shapes.Oval;
+			Assert.True(shape.Region.IsVisible(150, 50));
+			Assert.False(shape.Region.IsVisible(2, 2));
+			Assert.False(shape.Region.IsVisible(198, 2));
+
+			shape.Size = new Size(100, 200);
+			Assert.True(shape.Region.IsVisible(50, 150));
+		}
+
 		class ListViewExTester : ListViewEx {
 			public void KeyUp(Keys key) {
 				OnKeyUp(new KeyEventArgs(key));

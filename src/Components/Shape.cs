@@ -1,3 +1,5 @@
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
@@ -11,10 +13,42 @@ namespace Extensions.Components {
 			Oval
 		}
 
+		[Category("Design"), Description("コントロールの形を切り換えます。Circle, Square, Oval")]
+		public Shapes ShapeType {
+			get { return this.shapeType; }
+			set {
+				this.shapeType = value;
+				SetRegion();
+			}
+		}
+		private Shapes shapeType = Shapes.Circle;
+
 		private System.ComponentModel.IContainer components = null;
 
 		public Shape() {
 			InitializeComponent();
+			SetRegion();
+		}
+
+		protected override void OnSizeChanged(EventArgs e) {
+			base.OnSizeChanged(e);
+			SetRegion();
+		}
+
+		/// <summary>
+		/// ShapeType の形でコントロールの領域を設定する
+		/// </summary>
+		private void SetRegion() {
+			int side = Math.Min(Width, Height);
+			GraphicsPath path = new GraphicsPath();
+			if (shapeType == Shapes.Circle) {
+				path.AddEllipse(0, 0, side, side);
+			} else if (shapeType == Shapes.Square) {
+				path.AddRectangle(new Rectangle(0, 0, side, side));
+			} else {
+				path.AddEllipse(0, 0, Width, Height);
+			}
+			this.Region = new Region(path);
 		}
 
 		#region コンポの破棄
