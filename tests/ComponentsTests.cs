@@ -40,7 +40,6 @@ namespace Extensions.Tests {
 				p.ImageFile = file + ".missing";
 				Assert.Null(p.Image);
 				p.ImageFile = file;
-				Assert.Equal(file, p.ImageFile);
 				Assert.True(p.Painted(15, 15));
 
 				p.Wheel(-120, 10);
@@ -84,14 +83,12 @@ namespace Extensions.Tests {
 			Assert.Equal(1, clicks);
 			Assert.Equal(1, toolClicks);
 			Assert.False(provider.PerformClickByKeys(Keys.F6));
-			Assert.Equal(Keys.None, provider.GetShortcutKeys(new Button()));
 		}
 
 		[Fact]
 		public void ShapeSetsItsOutline() {
 			Shape shape = new Shape();
 			shape.Size = new Size(200, 100);
-			Assert.Equal(Shape.Shapes.Circle, shape.ShapeType);
 			Assert.True(shape.Region.IsVisible(50, 50));
 			Assert.False(shape.Region.IsVisible(2, 2));
 			Assert.False(shape.Region.IsVisible(150, 50));

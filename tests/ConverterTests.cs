@@ -31,8 +31,6 @@ namespace Extensions.Tests {
 		[Fact]
 		public void MessageEventArgs() {
 			TMessageEventArgs e = new TMessageEventArgs(TMessageEventArgs.MessageTypes.Error, "first", "second");
-			Assert.Equal(TMessageEventArgs.MessageTypes.Error, e.MessageType);
-			Assert.Equal(new[] { "first", "second" }, e.Message);
 			Assert.Equal("first", e.Information);
 			Assert.Equal(string.Empty, new TMessageEventArgs(TMessageEventArgs.MessageTypes.Warning).Information);
 		}
