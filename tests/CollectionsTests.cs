@@ -15,6 +15,7 @@ namespace Extensions.Tests {
 			Assert.Contains("Offset" + Environment.NewLine, s);
 			Assert.Contains("X=3" + Environment.NewLine, s);
 			Assert.Contains("Y=4" + Environment.NewLine, s);
+			Assert.Contains("Length=3" + Environment.NewLine, DumpObjects.Dump("abc"));
 		}
 
 		[Fact]
@@ -39,6 +40,11 @@ namespace Extensions.Tests {
 
 				Assert.Equal(2, FileEx.GetFileList(dest).Length);
 				Assert.Equal(new[] { Path.Combine(dest, "sub", "a.txt") }, FileEx.GetFileList(dest, "*.txt"));
+
+				string other = Path.Combine(root, "other");
+				Directory.CreateDirectory(other);
+				File.WriteAllText(Path.Combine(other, "sub"), "a file where the tree has a folder");
+				Assert.Throws<IOException>(() => FileEx.CopyDirectory(src, other));
 			} finally {
 				Directory.Delete(root, true);
 			}
@@ -151,6 +157,7 @@ namespace Extensions.Tests {
 			Assert.Throws<ArgumentOutOfRangeException>(() => b.Replace(4, 1));
 			Assert.Throws<ArgumentException>(() => b.Replace(0));
 			Assert.Equal(0, new ByteList(new byte[] { 1, 2, 3 }).ToInt32());
+			Assert.Equal(-2, new ByteList("FE FF").ToInt16());
 		}
 
 		[Fact]
@@ -181,6 +188,26 @@ namespace Extensions.Tests {
 			Assert.Equal(new byte[] { 3, 2, 1, 1 }, ByteList.SortArray(ByteList.SortType.Descending, new byte[] { 3, 1, 2, 1 }));
 			Assert.Equal(new byte[] { 1, 2, 0 }, ByteList.SortIndex(ByteList.SortType.Ascending, new byte[] { 9, 3, 5 }));
 			Assert.Equal(new byte[] { 0, 2, 1 }, ByteList.SortIndex(ByteList.SortType.Descending, new byte[] { 9, 3, 5 }));
+
+			ByteList empty = new ByteList();
+			empty.Sort(ByteList.SortType.Ascending);
+			Assert.Empty(empty);
+			Assert.Empty(ByteList.SortArray(ByteList.SortType.Ascending, new byte[0]));
+
+			// sorted input with runs of equal keys must not take quadratic time (nor recursion as deep as the list)
+			Counted[] runs = Enumerable.Range(0, 4000).Select(i => new Counted(Math.Min(i, 2000))).ToArray();
+			QuickSort<Counted> counted = new QuickSort<Counted>(runs);
+			Counted.Calls = 0;
+			counted.Sort();
+			Assert.Equal(runs.Select(c => c.Value), counted.Output.Select(c => c.Value));
+			Assert.InRange(Counted.Calls, 0, 200000);
+		}
+
+		class Counted : IComparable {
+			public static int Calls;
+			public readonly int Value;
+			public Counted(int value) { Value = value; }
+			public int CompareTo(object o) { Calls++; return Value.CompareTo(((Counted) o).Value); }
 		}
 	}
 }

@@ -43,7 +43,8 @@ namespace Extensions.Collections {
 			Type target = o.GetType();
 			PropertyInfo[] info = target.GetProperties();
 			foreach (PropertyInfo o1 in info) {
-				sb.AppendLine(o1.Name + "=" + o1.GetValue(o, null));
+				if (o1.GetIndexParameters().Length == 0)
+					sb.AppendLine(o1.Name + "=" + o1.GetValue(o, null));
 			}
 			return sb.ToString();
 		}

@@ -46,7 +46,7 @@ namespace Extensions.IO {
 					}
 				}
 			} catch {
-				;
+				throw;
 			}
 		}
 

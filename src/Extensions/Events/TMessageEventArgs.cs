@@ -27,7 +27,7 @@ namespace Extensions.Events
 		}
 
 		public string Information {
-			get { if( message.Length != 0 )
+			get { if( message != null && message.Length != 0 )
 				return message[0];
 			else
 				return string.Empty; }

@@ -276,7 +276,7 @@ namespace Extensions.Collections
 		{
 			int ret = 0;
 			if( this.Count >= 2 )
-				ret = (this[1] << 8) + this[0];
+				ret = (short) ( (this[1] << 8) + this[0] );
 			return ret;
 		}
 

@@ -30,7 +30,7 @@ namespace Extensions.Collections
 		//정렬 알고리즘(메소드)
 		public void Sorting(int beg, int end)
 		{
-			if(end == beg)
+			if(end <= beg)
 				return;
 		
 			//중간값
@@ -42,14 +42,15 @@ namespace Extensions.Collections
 				this.Sorting(pivot+1, end);
 		}
 
-		//input[beg] 을 기준으로 나누고, 기준값의 위치를 돌려준다
+		//가운데 값을 input[beg] 로 옮겨 기준으로 나누고(같은 값은 양쪽에 번갈아 둔다), 기준값의 위치를 돌려준다
 		private int getPivotPoint(int beg, int end)
 		{
 			int pivot = beg;
-			T tmp;
+			T tmp = input[beg]; input[beg] = input[(beg + end) / 2]; input[(beg + end) / 2] = tmp;
 			for(int i = beg + 1; i <= end; i++)
 			{
-				if(input[i].CompareTo(input[beg]) < 0)
+				int c = input[i].CompareTo(input[beg]);
+				if(c < 0 || (c == 0 && i % 2 == 0))
 				{
 					pivot++;
 					tmp = input[pivot]; input[pivot] = input[i]; input[i] = tmp;

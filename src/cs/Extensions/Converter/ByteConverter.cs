@@ -11,9 +11,9 @@ namespace Extensions.Converter
 			return (byte) ( ( sb < 0 ) ? (0xff - (~sb)) : sb );
 		}
 
-		public static byte ByteToSByte( byte b )
+		public static sbyte ByteToSByte( byte b )
 		{
-			return (byte) ( ( b < 128 ) ? b : ( ~b + 1 ) );
+			return (sbyte) ( ( b < 128 ) ? b : ( b - 256 ) );
 		}
 
 		/// <summary>
@@ -99,7 +99,7 @@ namespace Extensions.Converter
 			u.Byte0 = b[0];
 			u.Byte1 = b[1];
 
-			return (int) u.Value;
+			return (int) u.Short0;
 		}
 
 		public static int ByteArrayToInt32( params byte[] value )
