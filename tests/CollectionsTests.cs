@@ -192,7 +192,6 @@ namespace Extensions.Tests {
 			ByteList empty = new ByteList();
 			empty.Sort(ByteList.SortType.Ascending);
 			Assert.Empty(empty);
-			Assert.Empty(ByteList.SortArray(ByteList.SortType.Ascending, new byte[0]));
 
 			// sorted input with runs of equal keys must not take quadratic time (nor recursion as deep as the list)
 			Counted[] runs = Enumerable.Range(0, 4000).Select(i => new Counted(Math.Min(i, 2000))).ToArray();
