@@ -37,7 +37,7 @@ namespace Extensions.Components
 		/// <summary>
 		/// ListViewのスクロールバーの移動を処理するイベントデリゲート
 		/// </summary>
-		public delegate void EventHandler( ScrollDirections scrollDirection );
+		public delegate void ScrollEventHandler( ScrollDirections scrollDirection );
 
 		/// <summary>
 		/// ScrollEventHandlerデリゲートで用いられるスクロール方向です。
@@ -57,7 +57,7 @@ namespace Extensions.Components
 			/// ListViewのスクロールバーが移動したときに発生します
 			/// </summary>
 			[System.ComponentModel.Category("Action"), System.ComponentModel.Description("スクロールバーが移動したときに発生します")]
-				public event EventHandler Scroll;
+				public event ScrollEventHandler Scroll;
 		#endregion
 
 		public ListViewEx(){
@@ -93,10 +93,10 @@ namespace Extensions.Components
 		// スクロールを入れてみる [_._]
 		protected override void WndProc( ref Message m )
 		{
-			if( m.Msg == 276 ){  // WM_HSCROLL
+			if( m.Msg == (int) ScrollDirections.Horizontal ){  // WM_HSCROLL
 				if( Scroll != null )
 					Scroll( ScrollDirections.Horizontal );
-			} else if( m.Msg == 277 ){  // WM_VSCROLL
+			} else if( m.Msg == (int) ScrollDirections.Vertical ){  // WM_VSCROLL
 				if( Scroll != null )
 					Scroll( ScrollDirections.Vertical );
 			}
