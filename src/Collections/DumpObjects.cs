@@ -27,8 +27,8 @@ namespace Extensions.Collections {
 			StringBuilder sb = new StringBuilder();
 			Type target = o.GetType();
 			MethodInfo[] info = target.GetMethods();
-			foreach (MethodInfo o1 in info) {
-				sb.AppendLine(o1.Name);
+			foreach (MethodInfo method in info) {
+				sb.AppendLine(method.Name);
 			}
 			return sb.ToString();
 		}
@@ -42,9 +42,9 @@ namespace Extensions.Collections {
 			StringBuilder sb = new StringBuilder();
 			Type target = o.GetType();
 			PropertyInfo[] info = target.GetProperties();
-			foreach (PropertyInfo o1 in info) {
-				if (o1.GetIndexParameters().Length == 0)
-					sb.AppendLine(o1.Name + "=" + o1.GetValue(o, null));
+			foreach (PropertyInfo property in info) {
+				if (property.GetIndexParameters().Length == 0)
+					sb.AppendLine(property.Name + "=" + property.GetValue(o, null));
 			}
 			return sb.ToString();
 		}
