@@ -24,29 +24,25 @@ namespace Extensions.IO {
 			if (destDir[destDir.Length - 1] != Path.DirectorySeparatorChar)
 				destDir = destDir + Path.DirectorySeparatorChar;
 
-			try {
-				//コピー元のディレクトリ以下のディレクトリをコピーする（再帰を使用）
-				string[] dirs = Directory.GetDirectories(srcDir);
-				foreach (string dir in dirs) {
-					CopyDirectory(dir, destDir + Path.GetFileName(dir));
-				}
+			//コピー元のディレクトリ以下のディレクトリをコピーする（再帰を使用）
+			string[] dirs = Directory.GetDirectories(srcDir);
+			foreach (string dir in dirs) {
+				CopyDirectory(dir, destDir + Path.GetFileName(dir));
+			}
 
-				//コピー元のディレクトリにあるファイルをコピー
-				string[] files = Directory.GetFiles(srcDir);
-				foreach (string file in files) {
-					//同名ファイルが存在していたら、コピー元が新しい場合のみ上書きする
-					string tmpFile = destDir + Path.GetFileName(file);
-					if (File.Exists(tmpFile)) {
-						DateTime srcDT = File.GetLastWriteTime(file);
-						DateTime destDT = File.GetLastWriteTime(tmpFile);
-						if (srcDT > destDT)
-							File.Copy(file, tmpFile, true);
-					} else {
+			//コピー元のディレクトリにあるファイルをコピー
+			string[] files = Directory.GetFiles(srcDir);
+			foreach (string file in files) {
+				//同名ファイルが存在していたら、コピー元が新しい場合のみ上書きする
+				string tmpFile = destDir + Path.GetFileName(file);
+				if (File.Exists(tmpFile)) {
+					DateTime srcDT = File.GetLastWriteTime(file);
+					DateTime destDT = File.GetLastWriteTime(tmpFile);
+					if (srcDT > destDT)
 						File.Copy(file, tmpFile, true);
-					}
+				} else {
+					File.Copy(file, tmpFile, true);
 				}
-			} catch {
-				throw;
 			}
 		}
 
