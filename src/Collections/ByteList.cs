@@ -165,8 +165,6 @@ namespace Extensions.Collections
 			tmp[1] = 0;
 			int count = this.Count;
 
-			StringList sb = new StringList();
-
 			for( ; tmp[0] < count; tmp[0] += tmp[1] ){
 				tmp[1] = count - tmp[0];
 				if( tmp[1] > column ) tmp[1] = column;

@@ -1,8 +1,6 @@
 //프로그램 : 퀵정렬
 //★정말 빠른 정렬알고리즘!! 정말 빨라요^^★
 using System;
-using System.CodeDom.Compiler;
-using System.CodeDom;
 
 namespace Extensions.Collections
 {

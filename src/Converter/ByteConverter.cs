@@ -99,7 +99,7 @@ namespace Extensions.Converter
 			u.Byte0 = b[0];
 			u.Byte1 = b[1];
 
-			return (int) u.Short0;
+			return u.Short0;
 		}
 
 		public static int ByteArrayToInt32( params byte[] value )
