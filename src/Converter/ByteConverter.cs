@@ -152,11 +152,11 @@ namespace Extensions.Converter
 		{
 			[FieldOffset(0)] public long Value;
 			[FieldOffset(0)] public int Word0;
-			[FieldOffset(1)] public int Word1;
+			[FieldOffset(4)] public int Word1;
 			[FieldOffset(0)] public Int16 Short0;
-			[FieldOffset(1)] public Int16 Short1;
-			[FieldOffset(2)] public Int16 Short2;
-			[FieldOffset(3)] public Int16 Short3;
+			[FieldOffset(2)] public Int16 Short1;
+			[FieldOffset(4)] public Int16 Short2;
+			[FieldOffset(6)] public Int16 Short3;
 			[FieldOffset(0)] public byte Byte0;
 			[FieldOffset(1)] public byte Byte1;
 			[FieldOffset(2)] public byte Byte2;
