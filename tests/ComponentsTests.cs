@@ -107,7 +107,7 @@ namespace Extensions.Tests {
 		}
 
 		class ListViewExTester : ListViewEx {
-			public void KeyUp(Keys key) {
+			public void SendKeyUp(Keys key) {
 				OnKeyUp(new KeyEventArgs(key));
 			}
 			public void Send(int msg) {
@@ -176,10 +176,10 @@ namespace Extensions.Tests {
 				int edits = 0;
 				lv.BeforeLabelEdit += delegate { edits++; };
 				lv.FocusedItem = lv.Items[0];
-				lv.KeyUp(Keys.F2);
+				lv.SendKeyUp(Keys.F2);
 				Assert.Equal(1, edits);
 				lv.LabelEdit = false;
-				lv.KeyUp(Keys.F2);
+				lv.SendKeyUp(Keys.F2);
 				Assert.Equal(1, edits);
 
 				ListViewEx.ScrollDirections scrolled = ListViewEx.ScrollDirections.Horizontal;
